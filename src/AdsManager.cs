@@ -275,7 +275,7 @@ public class AdsManager : MonoBehaviour
 		}
 		else
 		{
-			// Falls back to the main-menu Unity video, whose callback only logs.
+			// Falls back to the main-menu Unity video, whose callback sets mainMenuReward.
 			ShowUnityRewardedVideo();
 			print("Reward based video ad is not ready yet");
 		}
@@ -543,13 +543,14 @@ public class AdsManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This handler and the two below only log on Finished, so they grant no reward for any result.
+	/// On Finished this handler and the two below set the flag that AdMob sets for the same screen.
 	/// </summary>
 	void AdCallbackhandlerForCharacterSelectCoins(ShowResult result)
 	{
 		switch (result)
 		{
 			case ShowResult.Finished:
+				playerSelectionReward = true;
 				Debug.Log("Character Select Handler");
 				break;
 			case ShowResult.Skipped:
@@ -566,6 +567,7 @@ public class AdsManager : MonoBehaviour
 		switch (result)
 		{
 			case ShowResult.Finished:
+				mainMenuReward = true;
 				Debug.Log("Main Menu Handler");
 				break;
 			case ShowResult.Skipped:
@@ -582,7 +584,8 @@ public class AdsManager : MonoBehaviour
 		switch (result)
 		{
 			case ShowResult.Finished:
-				Debug.Log("Main Menu Handler");
+				levelSelectionReward = true;
+				Debug.Log("Level Selection Handler");
 				break;
 			case ShowResult.Skipped:
 
