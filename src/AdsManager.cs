@@ -31,7 +31,7 @@ public class AdsManager : MonoBehaviour
 
 	[Header("Chartboost")]
 	[Space(2)]
-	private int chartboostRewardPupose;
+	private int chartboostRewardPurpose;
 
 	static string outputMessage = string.Empty;
 
@@ -301,7 +301,7 @@ public class AdsManager : MonoBehaviour
 		// The purpose is stored before the video is shown because didCompleteRewardedVideo reads
 		// it later. The Chartboost numbers differ from AdMob's: here 1 is gameplay coins, while
 		// for AdMob 1 is the mission reward.
-		chartboostRewardPupose = purpose;
+		chartboostRewardPurpose = purpose;
 		Chartboost.showRewardedVideo(CBLocation.Default);
 
 	}
@@ -607,21 +607,21 @@ public class AdsManager : MonoBehaviour
 	void didCompleteRewardedVideo(CBLocation location, int reward)
 	{
 		#region Purpos 1
-		if (chartboostRewardPupose == 1)
+		if (chartboostRewardPurpose == 1)
 		{
 			GameStateManager.instance.GetRewardedForGameplayCoins();
 
 		}
 		#endregion
 		#region Purpose 2
-		else if (chartboostRewardPupose == 2)
+		else if (chartboostRewardPurpose == 2)
 		{
 			GameStateManager.instance.SkipTheLevel();
 
 		}
 		#endregion
 		#region Purpose 3
-		else if (chartboostRewardPupose == 3)
+		else if (chartboostRewardPurpose == 3)
 		{
 			GameStateManager.instance.DoubleTheReward();
 
