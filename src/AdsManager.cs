@@ -76,12 +76,11 @@ public class AdsManager : MonoBehaviour
 	// Use this for initialization
 	public void Start()
 	{
-		string appId = androidAppId;
 		// All AdMob objects are created only in this block. The show, hide and request methods use
 		// them, so they rely on it having run.
 		if (PlayerPrefs.GetString("DisableAds") != "true")
 		{
-			MobileAds.Initialize(appId);
+			MobileAds.Initialize(androidAppId);
 
 			// RewardBasedVideoAd is a single shared instance, so its handlers are attached once
 			// here and RequestRewardBasedVideo only reloads it.
@@ -143,15 +142,13 @@ public class AdsManager : MonoBehaviour
 
 	public void RequestBanner()
 	{
-		string adUnitId = androidBanner;
-
 		// The old banner is destroyed before it is replaced, so only one banner exists at a time.
 		if (bannerView != null)
 		{
 			bannerView.Destroy();
 		}
 
-		this.bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
+		this.bannerView = new BannerView(androidBanner, AdSize.Banner, AdPosition.Bottom);
 		// Handlers are attached before LoadAd so the load result is not missed.
 		this.bannerView.OnAdLoaded += this.HandleAdLoaded;
 		this.bannerView.OnAdFailedToLoad += this.HandleAdFailedToLoad;
@@ -164,15 +161,13 @@ public class AdsManager : MonoBehaviour
 
 	private void RequestInterstitial()
 	{
-		string adUnitId = androidInterstitial;
-
 		// Clean up interstitial ad before creating a new one.
 		if (interstitial != null)
 		{
 			interstitial.Destroy();
 		}
 		// Create an interstitial.
-		this.interstitial = new InterstitialAd(adUnitId);
+		this.interstitial = new InterstitialAd(androidInterstitial);
 		// Register for ad Events.
 		this.interstitial.OnAdLoaded += this.HandleInterstitialLoaded;
 		this.interstitial.OnAdFailedToLoad += this.HandleInterstitialFailedToLoad;
@@ -190,10 +185,7 @@ public class AdsManager : MonoBehaviour
 
 	private void RequestRewardBasedVideo()
 	{
-		string adUnitId;
-
-		adUnitId = androidRewardVideo;
-		this.rewardBasedVideo.LoadAd(this.CreateAdRequest(), adUnitId);
+		this.rewardBasedVideo.LoadAd(this.CreateAdRequest(), androidRewardVideo);
 	}
 
 	//Calls when we have to show Admob Interstitial
@@ -773,10 +765,8 @@ public class AdsManager : MonoBehaviour
     /// </summary>
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
 	{
-		string type = args.Type;
-		double amount = args.Amount;
 		print(
-				"HandleRewardBasedVideoRewarded event received for " + amount.ToString() + " " + type);
+				"HandleRewardBasedVideoRewarded event received for " + args.Amount.ToString() + " " + args.Type);
 
 		//Here check if the video is for which purpose
 		//If the rewarded video is Playscene(previously)
