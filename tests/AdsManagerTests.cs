@@ -11,7 +11,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test builds the scene as the example does: the game's GameObject and the manager's, the
-// inspector ids set, then Awake, OnEnable and Start sent; the job is then called as a button would.
+// inspector ids set, then Awake, OnEnable and Start sent; each call is then made as a button would.
 public class AdsManagerTests : IDisposable
 {
 	StringWriter output = new StringWriter();
